@@ -107,9 +107,10 @@ namespace CompareFilev2
                     MessageBox.Show("Select the files for comparision", "Warning !!!", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                // A missing, locked or unreadable file ends the compare with its reason shown.
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
         }
@@ -180,7 +181,16 @@ namespace CompareFilev2
             FileStream fs2;
 
             fs1 = new FileStream(file1, FileMode.Open, FileAccess.Read);
-            fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read);
+            try
+            {
+                fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read);
+            }
+            catch
+            {
+                // The first file is released before the error reaches Button_Click.
+                fs1.Close();
+                throw;
+            }
             
             // Files of different lengths can never match, so the byte loop is skipped. With equal
             // lengths, both streams reach the end on the same read.
