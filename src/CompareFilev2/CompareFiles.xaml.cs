@@ -89,7 +89,7 @@ namespace CompareFilev2
             Show();
         }
         //TO KEEP APP RUNNING//
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void CompareButton_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -187,7 +187,7 @@ namespace CompareFilev2
             }
             catch
             {
-                // The first file is released before the error reaches Button_Click.
+                // The first file is released before the error reaches CompareButton_Click.
                 fs1.Close();
                 throw;
             }
@@ -250,7 +250,7 @@ namespace CompareFilev2
 
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void ExitButton_Click(object sender, RoutedEventArgs e)
         {
             // Same order as the tray Exit: flag first, then Close, then hide the icon.
             AppRun = true;
