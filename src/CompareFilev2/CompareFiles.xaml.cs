@@ -150,7 +150,7 @@ namespace CompareFilev2
             if (filePaths == null || filePaths.Length == 0)
                 return;
             // When several files are dropped, only the first is kept.
-            file1n = filePaths[0].ToString();
+            file1n = filePaths[0];
             textBox1.Text = file1n;
         }
 
@@ -164,7 +164,7 @@ namespace CompareFilev2
             string[] filePaths = (string[])(e.Data.GetData(DataFormats.FileDrop));
             if (filePaths == null || filePaths.Length == 0)
                 return;
-            file2n = filePaths[0].ToString();
+            file2n = filePaths[0];
             textBox2.Text = file2n;
         }
 
